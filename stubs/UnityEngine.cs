@@ -111,16 +111,11 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		bool kinematic;
 
 		public Vector3 position { get { return transform.position; } }
 
-		// Setting it, either way, stops the body.
-		public bool isKinematic
-		{
-			get { return kinematic; }
-			set { kinematic = value; velocity = new Vector3 (0, 0, 0); }
-		}
+		// Setting it, either way, stops the body; GoalCheck toggles it for that.
+		public bool isKinematic { set { velocity = new Vector3 (0, 0, 0); } }
 
 		// The mass is 1, so an impulse and a velocity change are the same.
 		public void AddForce (Vector3 force, ForceMode mode)
