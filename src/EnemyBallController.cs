@@ -23,9 +23,9 @@ public class EnemyBallController : MonoBehaviour
 
 	void FixedUpdate ()
 	{
-		UnityEngine.Vector3 EnemyPosition = Enemy.GetComponent<UnityEngine.Rigidbody> ().position;
-		UnityEngine.Vector3 BallPosition = SoccerBall.GetComponent<UnityEngine.Rigidbody> ().position;
-		UnityEngine.Vector3 DirectionToEnemyGoal = new UnityEngine.Vector3 (0, 0, 0);
+		Vector3 EnemyPosition = Enemy.GetComponent<Rigidbody> ().position;
+		Vector3 BallPosition = SoccerBall.GetComponent<Rigidbody> ().position;
+		Vector3 DirectionToEnemyGoal = new Vector3 (0, 0, 0);
 
 		// The direction points from the ball toward the goal at x = -23, z = 0, which the enemy
 		// shoots at.
@@ -35,9 +35,9 @@ public class EnemyBallController : MonoBehaviour
 
 		// Aim for a spot 2 units behind the ball on the far side from that goal, so pushing from
 		// there drives the ball goalward.
-		UnityEngine.Vector3 PointBehindBall = BallPosition - 2 * DirectionToEnemyGoal;
+		Vector3 PointBehindBall = BallPosition - 2 * DirectionToEnemyGoal;
 		PointBehindBall.y = 0;
-		UnityEngine.Vector3 DirectionToPoint = new UnityEngine.Vector3 (0, 0, 0);
+		Vector3 DirectionToPoint = new Vector3 (0, 0, 0);
 
 		DirectionToPoint.x = PointBehindBall.x - EnemyPosition.x;
 		DirectionToPoint.z = PointBehindBall.z - EnemyPosition.z;
@@ -52,7 +52,7 @@ public class EnemyBallController : MonoBehaviour
 
 
 		if (attackMode) {
-			Enemy.GetComponent<UnityEngine.Rigidbody> ().AddForce (DirectionToEnemyGoal * AIVelocity, ForceMode.Impulse);
+			Enemy.GetComponent<Rigidbody> ().AddForce (DirectionToEnemyGoal * AIVelocity, ForceMode.Impulse);
 		} else {
 			// Within 0.9 of the spot it switches to attack; between 0.9 and 2 an ongoing attack
 			// continues.
@@ -63,13 +63,13 @@ public class EnemyBallController : MonoBehaviour
 			   // The spot is only chased while inside the field bounds (±23.7 by ±13.7); otherwise
 			   // the enemy heads straight for the ball with a small velocity change.
 			   if (PointBehindBall.x > -23.7 && PointBehindBall.x < 23.7 && PointBehindBall.z > -13.7 && PointBehindBall.z < 13.7) {
-					Enemy.GetComponent<UnityEngine.Rigidbody> ().AddForce (DirectionToPoint * AIVelocity, ForceMode.Impulse);
+					Enemy.GetComponent<Rigidbody> ().AddForce (DirectionToPoint * AIVelocity, ForceMode.Impulse);
 				   } else {
-					UnityEngine.Vector3 AdjustedFollowDir = new UnityEngine.Vector3 (0, 0, 0);
+					Vector3 AdjustedFollowDir = new Vector3 (0, 0, 0);
 					AdjustedFollowDir.x = BallPosition.x - EnemyPosition.x;
 					AdjustedFollowDir.z = BallPosition.z - EnemyPosition.z;
 					AdjustedFollowDir.Normalize ();
-					Enemy.GetComponent<UnityEngine.Rigidbody> ().AddForce (AdjustedFollowDir * AIVelocity * 0.05f, ForceMode.VelocityChange);
+					Enemy.GetComponent<Rigidbody> ().AddForce (AdjustedFollowDir * AIVelocity * 0.05f, ForceMode.VelocityChange);
                   }
 			}
 		}
@@ -81,16 +81,16 @@ public class EnemyBallController : MonoBehaviour
 		if (collision.gameObject == SoccerBall) {
 			attackMode = false;
 
-			UnityEngine.Vector3 EnemyGoalVector = new UnityEngine.Vector3 (EnemyGoalX, 0, EnemyGoalZ);
-			float ballDistFromGoal = (EnemyGoalVector - SoccerBall.GetComponent<UnityEngine.Rigidbody> ().position).magnitude;
-			float enemyDistFromGoal = (EnemyGoalVector - Enemy.GetComponent<UnityEngine.Rigidbody> ().position).magnitude;
+			Vector3 EnemyGoalVector = new Vector3 (EnemyGoalX, 0, EnemyGoalZ);
+			float ballDistFromGoal = (EnemyGoalVector - SoccerBall.GetComponent<Rigidbody> ().position).magnitude;
+			float enemyDistFromGoal = (EnemyGoalVector - Enemy.GetComponent<Rigidbody> ().position).magnitude;
 
 			// If the enemy is closer to its target goal than the ball by more than 0.5, it sits on
 			// the wrong side and sidesteps.
 			if (enemyDistFromGoal + 0.5f < ballDistFromGoal) {
 				// Field spans z from -13.7 to 13.7 (27.4 wide); the enemy sidesteps toward
 				// whichever sideline it is farther from.
-				float distFromTop = 13.7f - Enemy.GetComponent<UnityEngine.Rigidbody> ().position.z;
+				float distFromTop = 13.7f - Enemy.GetComponent<Rigidbody> ().position.z;
 				float distFromBottom = 27.4f - distFromTop;
 
 				if (distFromTop < distFromBottom) {
@@ -106,13 +106,13 @@ public class EnemyBallController : MonoBehaviour
 
 	IEnumerator PushRight()
 	{
-		Enemy.GetComponent<UnityEngine.Rigidbody> ().AddForce (new UnityEngine.Vector3 (0, 0, -1) * AIVelocity * .9f, ForceMode.VelocityChange);
+		Enemy.GetComponent<Rigidbody> ().AddForce (new Vector3 (0, 0, -1) * AIVelocity * .9f, ForceMode.VelocityChange);
 		yield return  new WaitForSeconds(0.1f);
 	}
 
 	IEnumerator PushLeft()
 	{
-		Enemy.GetComponent<UnityEngine.Rigidbody> ().AddForce (new UnityEngine.Vector3 (0, 0, 1) * AIVelocity *.9f, ForceMode.VelocityChange);
+		Enemy.GetComponent<Rigidbody> ().AddForce (new Vector3 (0, 0, 1) * AIVelocity *.9f, ForceMode.VelocityChange);
 		yield return  new WaitForSeconds(0.1f);
 	}
 
@@ -124,7 +124,7 @@ public class EnemyBallController : MonoBehaviour
 	{
 		int count = 0;
 		while (true) {
-			if (Enemy.GetComponent<UnityEngine.Rigidbody> ().velocity.magnitude < 0.2) {
+			if (Enemy.GetComponent<Rigidbody> ().velocity.magnitude < 0.2) {
 				count++;
 			} else {
 				count = 0;
@@ -134,8 +134,8 @@ public class EnemyBallController : MonoBehaviour
 				count = 0;
 				// Force grows with distance from the centre, since the vector is the raw negated
 				// position.
-				UnityEngine.Vector3 BackToCenter = new UnityEngine.Vector3 (-1 * Enemy.GetComponent<UnityEngine.Rigidbody> ().position.x, 0, -1 * Enemy.GetComponent<UnityEngine.Rigidbody> ().position.z);
-				Enemy.GetComponent<UnityEngine.Rigidbody> ().AddForce (BackToCenter * AIVelocity * .1f, ForceMode.VelocityChange);
+				Vector3 BackToCenter = new Vector3 (-1 * Enemy.GetComponent<Rigidbody> ().position.x, 0, -1 * Enemy.GetComponent<Rigidbody> ().position.z);
+				Enemy.GetComponent<Rigidbody> ().AddForce (BackToCenter * AIVelocity * .1f, ForceMode.VelocityChange);
 			}
 
 			yield return new WaitForSeconds (0.2f);
