@@ -62,9 +62,7 @@ public class UsernameDifficulty : MonoBehaviour
 			"Running Masterminds",
 			"Frauding Presenters" };
 
-		// Random.Range with ints excludes the upper bound, so 16 covers indices 0 to 15; it must
-		// match the array length.
-		return TeamNames [Random.Range (0, 16)];
+		return TeamNames [Random.Range (0, TeamNames.Length)];
 	}
 
 }
